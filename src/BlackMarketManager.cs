@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shop panel. It lists clothing not yet bought, with one grid per clothing slot, and buys through
+/// the dialog box.
+/// </summary>
+public class BlackMarketManager : MonoBehaviour
+{
+    private static BlackMarketManager instance;
+
+    public GameObject CharacterContainer;
+    public GameObject GridPrefab;
+    public GameObject Organizer;
+
+    public float ItemWidth = 150f;
+
+    [Range(0.5f, 1f)]
+
+    public float ItemScale = 0.9f;
+
+    public Color BackgroundColor = new Color(0.4f, 0.4f, 0.4f, 0.8f);
+    public Color ItemBackgroundColor = new Color(0.4f, 0.4f, 0.4f, 0.8f);
+
+    private Character currentCharacter;
+
+    private bool isLoaded;
+
+    private GameObject outfitPanel;
+    private GameObject underwearPanel;
+
+    private List<GameObject> outfitGrids;
+    private List<GameObject> underwearGrids;
+
+    private void Awake()
+    {
+        outfitPanel = transform.Find("Menu/Organizer/Panels/Outfits").gameObject;
+        underwearPanel = transform.Find("Menu/Organizer/Panels/Underwear").gameObject;
+
+        if (instance != null && instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        instance = this;
+    }
+
+    public void HideLayer(bool hide)
+    {
+        string name = Enum.GetName(typeof(ClothingLayer), ClothingLayer.Outfit);
+        // Searches the first child of CharacterContainer for a child named after
+        // ClothingLayer.Outfit.
+        Transform t = CharacterContainer.transform.GetChild(0).Find(name);
+
+        if (t == null)
+        {
+            return;
+        }
+
+        // The flag goes straight to SetActive, so true makes the layer active.
+        t.gameObject.SetActive(hide);
+    }
+
+    /// <summary>
+    /// Sets the characters and initializes grid panel if grids are null
+    /// </summary>
+    public static void SetCharacter(Character character)
+    {
+        instance.currentCharacter = character;
+        // Grids are built only on the first call. Setting isLoaded then stops the next OnEnable
+        // from building them again.
+        if (instance.outfitGrids == null)
+        {
+            instance.Initialize();
+        }
+
+        instance.isLoaded = true;
+    }
+
+    public void BuyItem(object clothingObject)
+    {
+        Clothing clothing = clothingObject as Clothing;
+        GameData playerData = GameManager.GameData;
+
+        // Equal money is enough: 50 buys an item costing 50 and leaves 0.
+        if (playerData.Money >= clothing.CostToBuy)
+        {
+            playerData.ModifyMoney(-clothing.CostToBuy);
+            clothing.IsBought = true;
+        }
+        else
+        {
+            VerticalNoticeComponent.Add(Notice.Default("[not enough money]"));
+        }
+
+        DialogBox.Hide();
+        // Destroying and rebuilding the grids drops the bought item, since SetGrids skips bought
+        // clothing. OnDisable clears isLoaded so that OnEnable rebuilds.
+        OnDisable();
+        OnEnable();
+    }
+
+    private void Initialize()
+    {
+        outfitGrids = SetGrids(outfitPanel, currentCharacter.Outfit);
+        underwearGrids = SetGrids(underwearPanel, currentCharacter.Underwear);
+    }
+
+    private void OnDisable()
+    {
+        outfitGrids.ForEach(grid => Destroy(grid));
+        underwearGrids.ForEach(grid => Destroy(grid));
+        isLoaded = false;
+    }
+
+    private void OnEnable()
+    {
+        if (currentCharacter == null)
+        {
+            return;
+        }
+
+        if (isLoaded)
+        {
+            return;
+        }
+        Initialize();
+    }
+
+    private List<GameObject> SetGrids(GameObject panel, Outfit outfit)
+    {
+        List<GameObject> gridList = new List<GameObject>();
+
+        // Six grids, indexed by (int)ClothingSlot. Every slot value must fall between 0 and 5.
+        for (int i = 0; i < 6; i++)
+        {
+            GameObject gridObject = Instantiate(GridPrefab);
+            gridObject.GetComponent<Image>().color = BackgroundColor;
+            gridList.Add(gridObject);
+            gridObject.transform.SetParent(panel.transform);
+            // Using i + 1 leaves sibling 0 to the child the panel already holds first.
+            gridObject.transform.SetSiblingIndex(i + 1);
+            // SetParent keeps world scale by default, so the local scale is reset afterwards.
+            gridObject.GetComponent<RectTransform>().localScale = Vector3.one;
+        }
+
+        foreach (Clothing clothing in outfit.Clothing)
+        {
+            if (clothing.IsBought)
+            {
+                continue;
+            }
+
+            GameObject containerObject = new GameObject("Container");
+            Image containerImage = containerObject.AddComponent<Image>();
+            containerImage.sprite = Resources.Load<Sprite>("Shaded");
+            containerImage.type = Image.Type.Sliced;
+            containerImage.pixelsPerUnitMultiplier = 2f;
+            containerImage.color = ItemBackgroundColor;
+
+            LayoutElement layoutElement = containerObject.AddComponent<LayoutElement>();
+            layoutElement.preferredWidth = ItemWidth;
+
+            containerObject.transform.SetParent(gridList[(int)clothing.ClothingSlot].transform);
+            containerObject.transform.localScale = new Vector3(ItemScale, ItemScale, 1f);
+
+            GameObject clothingObject = clothing.GetObjectCopy();
+
+            // Added once the sprite copy exists, so the collider fits the sprite and pointer
+            // events have something to hit.
+            clothingObject.AddComponent<BoxCollider2D>();
+
+            ClothingBuyComponent clothingBox = clothingObject.AddComponent<ClothingBuyComponent>();
+            clothingBox.BuyClothing = BuyItem;
+            clothingBox.Initalize(outfit, clothing);
+
+            clothingObject.AddComponent<SoundDriverComponent>();
+
+            clothingObject.transform.SetParent(containerObject.transform);
+            clothingObject.transform.localScale = Vector3.one;
+            clothingObject.transform.localPosition = Vector3.one;
+
+            // Added last because its OnEnable looks up the child SpriteRenderer, which must
+            // already be parented.
+            containerObject.AddComponent<ClothingContainerResizeComponent>();
+
+        }
+
+        return gridList;
+    }
+}
