@@ -60,8 +60,8 @@ public class DressingRoomManager : MonoBehaviour
             return;
         }
 
-        // The flag goes straight to SetActive, so true makes the layer active.
-        t.gameObject.SetActive(hide);
+        // The layer is active when it is not hidden.
+        t.gameObject.SetActive(!hide);
     }
 
     /// <summary>
