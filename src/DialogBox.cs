@@ -51,17 +51,17 @@ public class DialogBox : MonoBehaviour
 
     public static void SetTextBoxText(string text)
     {
-        instance.textBox.GetComponentInChildren<TextMeshProUGUI>().text = text;
+        instance.textBox.GetComponentInChildren<TextMeshProUGUI>(true).text = text;
     }
 
     public static void SetConfirmButtonText(string text)
     {
-        instance.confirmButton.GetComponentInChildren<TextMeshProUGUI>().text = text;
+        instance.confirmButton.GetComponentInChildren<TextMeshProUGUI>(true).text = text;
     }
 
     public static void SetCancelButtonText(string text)
     {
-        instance.cancelButton.GetComponentInChildren<TextMeshProUGUI>().text = text;
+        instance.cancelButton.GetComponentInChildren<TextMeshProUGUI>(true).text = text;
     }
 
     public static void Show()

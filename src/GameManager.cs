@@ -103,7 +103,7 @@ public class GameManager : MonoBehaviour
 
         GameData = new GameData();
         // The save file lives in persistentDataPath as save.dat.
-        saveFile = string.Format("{0}\\save.dat", Application.persistentDataPath);
+        saveFile = Path.Combine(Application.persistentDataPath, "save.dat");
     }
 
     private void Start()
