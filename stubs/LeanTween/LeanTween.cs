@@ -75,29 +75,34 @@ public static class LeanTween
     /// <summary>Moves the object's local x to that value.</summary>
     public static LTDescr moveLocalX(GameObject gameObject, float to, float time)
     {
-        Transform transform = gameObject.transform;
-        float from = 0f;
-        return Add(new LTDescr(gameObject, time,
-            () => from = transform.localPosition.x,
-            r =>
-            {
-                Vector3 position = transform.localPosition;
-                position.x = Lerp(from, to, r);
-                transform.localPosition = position;
-            }));
+        return MoveLocal(gameObject, 0, to, time);
     }
 
     /// <summary>Moves the object's local y to that value.</summary>
     public static LTDescr moveLocalY(GameObject gameObject, float to, float time)
     {
+        return MoveLocal(gameObject, 1, to, time);
+    }
+
+    /// <summary>Moves one axis (0 for x, 1 for y) of the object's local position to that value.</summary>
+    private static LTDescr MoveLocal(GameObject gameObject, int axis, float to, float time)
+    {
         Transform transform = gameObject.transform;
         float from = 0f;
         return Add(new LTDescr(gameObject, time,
-            () => from = transform.localPosition.y,
+            () => from = axis == 0 ? transform.localPosition.x : transform.localPosition.y,
             r =>
             {
                 Vector3 position = transform.localPosition;
-                position.y = Lerp(from, to, r);
+                if (axis == 0)
+                {
+                    position.x = Lerp(from, to, r);
+                }
+                else
+                {
+                    position.y = Lerp(from, to, r);
+                }
+
                 transform.localPosition = position;
             }));
     }
