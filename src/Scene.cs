@@ -15,29 +15,20 @@ public class Scene : ScriptableObject
     public List<Stage> Stages = new List<Stage>();
 
     /// <summary>
-    /// Index of the stage being played; not saved.
+    /// Index of the current stage in Stages; not saved.
     /// </summary>
-    private int stageIndex;
-
-    /// <summary>
-    /// Index of the current stage in Stages.
-    /// </summary>
-    public int StageIndex
-    {
-        get => stageIndex;
-        set => stageIndex = value;
-    }
+    public int StageIndex { get; set; }
 
     /// <summary>
     /// The stage at the current index.
     /// </summary>
-    public Stage CurrentStage => Stages[stageIndex];
+    public Stage CurrentStage => Stages[StageIndex];
 
     /// <summary>
     /// Takes the scene back to its first stage.
     /// </summary>
     public void Reset()
     {
-        stageIndex = 0;
+        StageIndex = 0;
     }
 }
