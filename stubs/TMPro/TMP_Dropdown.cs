@@ -38,13 +38,7 @@ namespace TMPro
             }
             set
             {
-                if (current == value)
-                {
-                    return;
-                }
-
-                current = value;
-                onValueChanged.Invoke(value);
+                SetValue(ref current, value, onValueChanged);
             }
         }
     }

@@ -1,4 +1,6 @@
 // Stands in for Unity's UnityEngine.UI.Selectable: the base of the controls that can be selected.
+using System.Collections.Generic;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -48,6 +50,21 @@ namespace UnityEngine.UI
         public Selectable FindSelectableOnDown()
         {
             return FindSibling(1);
+        }
+
+        /// <summary>
+        /// Sets a control's value; a different one raises its value-changed event, as Unity's
+        /// controls do.
+        /// </summary>
+        protected static void SetValue<T>(ref T field, T value, UnityEvent<T> changed)
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value))
+            {
+                return;
+            }
+
+            field = value;
+            changed.Invoke(value);
         }
 
         private Selectable FindSibling(int step)

@@ -20,13 +20,7 @@ namespace UnityEngine.UI
             }
             set
             {
-                if (current == value)
-                {
-                    return;
-                }
-
-                current = value;
-                onValueChanged.Invoke(value);
+                SetValue(ref current, value, onValueChanged);
             }
         }
     }

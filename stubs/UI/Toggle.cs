@@ -21,13 +21,7 @@ namespace UnityEngine.UI
             }
             set
             {
-                if (on == value)
-                {
-                    return;
-                }
-
-                on = value;
-                onValueChanged.Invoke(value);
+                SetValue(ref on, value, onValueChanged);
             }
         }
 
