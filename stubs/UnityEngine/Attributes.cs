@@ -26,36 +26,20 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class TextAreaAttribute : Attribute
     {
-        /// <summary>The lines shown at least and at most.</summary>
+        /// <summary>The lines shown at least and at most; nothing here edits, so they are not kept.</summary>
         public TextAreaAttribute(int minLines, int maxLines)
         {
-            this.minLines = minLines;
-            this.maxLines = maxLines;
         }
-
-        /// <summary>The lines shown at least.</summary>
-        public readonly int minLines;
-
-        /// <summary>The lines shown at most.</summary>
-        public readonly int maxLines;
     }
 
     /// <summary>Edits a number with a slider between min and max.</summary>
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute
     {
-        /// <summary>The slider's ends.</summary>
+        /// <summary>The slider's ends; nothing here edits, so they are not kept.</summary>
         public RangeAttribute(float min, float max)
         {
-            this.min = min;
-            this.max = max;
         }
-
-        /// <summary>The lower end.</summary>
-        public readonly float min;
-
-        /// <summary>The upper end.</summary>
-        public readonly float max;
     }
 
     /// <summary>Puts a ScriptableObject type in the editor's Create menu.</summary>
