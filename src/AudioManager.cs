@@ -95,6 +95,12 @@ public class AudioManager : MonoBehaviour
     private void OnVolumeChanged()
     {
         Sound sound = Sounds.Find(s => s.AudioClip == bgmSource.clip);
+        // No track is loaded before the first PlayBGM or after Stop, so there is nothing to rescale.
+        if (sound == null)
+        {
+            return;
+        }
+
         // Effective volume is the product of three factors, e.g. 0.8 * 0.5 * 1.0 gives 0.4.
         bgmSource.volume = sound.Volume * OptionsMenuManager.MusicVolume * OptionsMenuManager.MasterVolume;
     }

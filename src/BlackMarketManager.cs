@@ -64,19 +64,22 @@ public class BlackMarketManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the characters and initializes grid panel if grids are null
+    /// Sets the characters and initializes grid panel unless its grids are live
     /// </summary>
     public static void SetCharacter(Character character)
     {
+        // Another character's grids are destroyed, so that they are built again for this one.
+        if (instance.currentCharacter != character)
+        {
+            instance.OnDisable();
+        }
+
         instance.currentCharacter = character;
-        // Grids are built only on the first call. Setting isLoaded then stops the next OnEnable
-        // from building them again.
-        if (instance.outfitGrids == null)
+        // Grids are built unless live ones exist, which OnEnable may have built already.
+        if (!instance.isLoaded)
         {
             instance.Initialize();
         }
-
-        instance.isLoaded = true;
     }
 
     public void BuyItem(object clothingObject)
@@ -106,12 +109,13 @@ public class BlackMarketManager : MonoBehaviour
     {
         outfitGrids = SetGrids(outfitPanel, currentCharacter.Outfit);
         underwearGrids = SetGrids(underwearPanel, currentCharacter.Underwear);
+        isLoaded = true;
     }
 
     private void OnDisable()
     {
-        outfitGrids.ForEach(grid => Destroy(grid));
-        underwearGrids.ForEach(grid => Destroy(grid));
+        outfitGrids?.ForEach(grid => Destroy(grid));
+        underwearGrids?.ForEach(grid => Destroy(grid));
         isLoaded = false;
     }
 

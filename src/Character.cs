@@ -290,7 +290,7 @@ public class Character : ScriptableObject
 
         data.FileName = this.name;
         data.CharacterName = Name;
-        data.Hairstyle = Hairstyle.name;
+        data.Hairstyle = Hairstyle == null ? null : Hairstyle.name;
         data.OutfitData = Outfit.GetOutfitData();
 
         // Format is "assembly-qualified type name|json", so a loader can pick the type before
@@ -302,11 +302,16 @@ public class Character : ScriptableObject
     {
         Name = data.CharacterName;
 
-        // Only clothing found in the save is matched by name; one missing from the save yields
-        // null and throws.
+        // Only clothing found in the save is matched by name; one missing from the save keeps its
+        // current state.
         foreach (Clothing clothing in Outfit.Clothing)
         {
             ClothingData clothingData = data.OutfitData.ClothingData.Find(cd => cd.Name == clothing.Name);
+            if (clothingData == null)
+            {
+                continue;
+            }
+
             clothing.IsEnabled = clothingData.IsEnabled;
             clothing.IsBought = clothingData.IsBought;
         }

@@ -38,7 +38,7 @@ public class DateMoneyBarManager : MonoBehaviour
 
     private void TweenUI()
     {
-        LeanTween.cancel(gameObject);
+        LeanTween.cancel(DateMoneyBarObject);
         // Slides to 10 units below the top edge. Hide then starts its move after Delay.
         LeanTween.moveLocalY(DateMoneyBarObject, GetPosition() - 10, 0.25f).setOnComplete(Hide);
     }

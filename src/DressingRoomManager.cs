@@ -65,24 +65,29 @@ public class DressingRoomManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the characters and initializes grid panel if grids are null
+    /// Sets the characters and initializes grid panel unless its grids are live
     /// </summary>
     public static void SetCharacter(Character character)
     {
+        // Another character's grids are destroyed, so that they are built again for this one.
+        if (instance.currentCharacter != character)
+        {
+            instance.OnDisable();
+        }
+
         instance.currentCharacter = character;
-        // Grids are built only on the first call. Setting isLoaded then stops the next OnEnable
-        // from building them again.
-        if (instance.outfitGrids == null)
+        // Grids are built unless live ones exist, which OnEnable may have built already.
+        if (!instance.isLoaded)
         {
             instance.Initialize();
         }
-        instance.isLoaded = true;
     }
 
     private void Initialize()
     {
         outfitGrids = SetGrids(outfitPanel, currentCharacter.Outfit);
         underwearGrids = SetGrids(underwearPanel, currentCharacter.Underwear);
+        isLoaded = true;
     }
 
     private void OnClothingChanged()
@@ -96,8 +101,8 @@ public class DressingRoomManager : MonoBehaviour
 
     private void OnDisable()
     {
-        outfitGrids.ForEach(grid => Destroy(grid));
-        underwearGrids.ForEach(grid => Destroy(grid));
+        outfitGrids?.ForEach(grid => Destroy(grid));
+        underwearGrids?.ForEach(grid => Destroy(grid));
         // Clearing isLoaded makes the next enable rebuild the grids, which brings in items bought
         // in the shop.
         isLoaded = false;

@@ -80,17 +80,23 @@ public class MainMenuManager : MonoBehaviour
             if (Input.GetKey(KeyCode.LeftShift) &&
                 Input.GetKeyDown(KeyCode.Tab))
             {
-                // Shift+Tab walks up the Selectable navigation; this assumes the selected object
-                // and its upper neighbour both carry a TMP_InputField.
-                TMP_InputField previous = this.eventSystem.currentSelectedGameObject.GetComponent<Selectable>().FindSelectableOnUp().GetComponent<TMP_InputField>();
-                previous.Select();
-                previous.ActivateInputField();
+                // Shift+Tab walks up the Selectable navigation; with nothing selected, or no input
+                // field above, the focus stays where it is.
+                TMP_InputField previous = this.eventSystem.currentSelectedGameObject?.GetComponent<Selectable>().FindSelectableOnUp()?.GetComponent<TMP_InputField>();
+                if (previous != null)
+                {
+                    previous.Select();
+                    previous.ActivateInputField();
+                }
             }
             else if (Input.GetKeyDown(KeyCode.Tab))
             {
-                TMP_InputField next = this.eventSystem.currentSelectedGameObject.GetComponent<Selectable>().FindSelectableOnDown().GetComponent<TMP_InputField>();
-                next.Select();
-                next.ActivateInputField();
+                TMP_InputField next = this.eventSystem.currentSelectedGameObject?.GetComponent<Selectable>().FindSelectableOnDown()?.GetComponent<TMP_InputField>();
+                if (next != null)
+                {
+                    next.Select();
+                    next.ActivateInputField();
+                }
             }
 
             if (Input.GetKeyDown(KeyCode.KeypadEnter) ||

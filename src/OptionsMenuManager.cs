@@ -185,10 +185,10 @@ using UnityEngine.UI;
 
     void UpdateAll()
     {
-        OnLanguageChanged?.Invoke(language);
+        OnLanguageChanged?.Invoke(instance.language);
         OnMasterVolumeChanged?.Invoke();
         OnMusicVolumeChanged?.Invoke();
-        OnTextSpeedChanged?.Invoke(speeds[((int)textSpeed)]);
+        OnTextSpeedChanged?.Invoke(speeds[((int)instance.textSpeed)]);
     }
 
     void Load()

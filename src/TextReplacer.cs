@@ -24,7 +24,11 @@ public static class TextReplacer
         foreach (Match match in Regex.Matches(text, @"(?<=\[)(.*?)(?=\])"))
         {
             string replaceText = string.Empty;
-            LocalizationSystem.GetReplaceDictionary(language).TryGetValue(match.Value, out replaceText);
+            // A key missing from the language's dictionary stays in the text as it is.
+            if (!LocalizationSystem.GetReplaceDictionary(language).TryGetValue(match.Value, out replaceText))
+            {
+                continue;
+            }
 
             // A value of "char" means the key names a character, and that character's Name is used
             // instead.

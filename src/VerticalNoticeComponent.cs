@@ -133,7 +133,7 @@ public class VerticalNoticeComponent : MonoBehaviour
             RectTransform rectTrans = copy.GetComponent<RectTransform>();
             float size = rectTrans.rect.height;
 
-            float end = 720;
+            float end = notice.SlidesUp ? 720 : 360;
             float moveTime = 3;
             float pos = rectTrans.transform.localPosition.y;
 

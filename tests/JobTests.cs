@@ -170,7 +170,11 @@ public class JobTests : IDisposable
         Assert.Equal("Girl Name", Selected);
         Press(KeyCode.LeftShift, KeyCode.Tab);
         Assert.Equal("MC Name", Selected);
+        // With nothing selected, as after a click on empty space, Tab leaves the focus alone.
+        EventSystem.current.SetSelectedGameObject(null);
         Press(KeyCode.Tab);
+        Assert.Null(EventSystem.current.currentSelectedGameObject);
+        Click(NewGameMenu + "Names/Girl Name");
         Engine.Type("Sam");
 
         // The headmistress's name is empty: Enter gives it the focus instead of starting.

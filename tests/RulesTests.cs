@@ -376,9 +376,13 @@ public class RulesTests : IDisposable
         OptionsMenuManager.Language = (int)Languages.English;
         Assert.Equal("Buy $12 - Buy", TextReplacer.Replace("[buy] [$]12 - [buy]"));
         Assert.Equal("no keys here", TextReplacer.Replace("no keys here"));
+        Assert.Equal("[no such key] Buy", TextReplacer.Replace("[no such key] [buy]"));
 
         OptionsMenuManager.Language = (int)Languages.Spanish;
         Assert.Equal("Comprar $12 - Comprar", TextReplacer.Replace("[buy] [$]12 - [buy]"));
+        // A second options manager, as a reloaded scene holds, keeps the language chosen.
+        BuildOptions();
+        Assert.Equal("Comprar", TextReplacer.Replace("[buy]"));
         Assert.Equal("Mañana Ago Lun 1st", DateData.StartingDate.ToString());
 
         // A stored escape becomes the character it stands for: the credits text holds \n.
@@ -446,6 +450,8 @@ public class RulesTests : IDisposable
         girl.Outfit.Clothing.Find(c => c.Name == "Blouse").IsBought = true;
         // Moving the clock on saves.
         GameManager.AdvanceTime();
+        // A second GameManager, as a reloaded title scene holds, leaves the game's data alone.
+        Build<GameManager>("GameManager", ("characters", new List<Character>()), ("scenes", new List<Scene>()));
 
         string[] lines = File.ReadAllText(SaveFile).Split('\n');
         Assert.Equal(3, lines.Length);
@@ -478,6 +484,15 @@ public class RulesTests : IDisposable
         Assert.Equal("Morning August 1", arc.Stories[0].DateCompleted);
         Assert.False(arc.Stories[1].Completed);
         Assert.Equal(GameState.Map, GameManager.GameState);
+
+        // A save from before the skirt was sold has no entry for it: the skirt keeps its state,
+        // and the rest loads.
+        File.WriteAllText(SaveFile, File.ReadAllText(SaveFile).Replace("\"Skirt\"", "\"Old Skirt\""));
+        girl.Outfit.Reset();
+        arc.Reset();
+        GameManager.Instance.Load();
+        Assert.Equal(new[] { "Blouse", "Skirt" }, girl.Outfit.Clothing.Where(c => c.IsEnabled).Select(c => c.Name));
+        Assert.True(arc.Stories[0].Completed);
         Assert.Empty(Engine.Exceptions);
     }
     #endregion
