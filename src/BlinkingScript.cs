@@ -17,8 +17,7 @@ public class BlinkingScript : MonoBehaviour
     {
         openInstance = open;
         closedInstance = Instantiate(character.BlinkSprite);
-        // Sorting layer whose value is 4 is the expression layer, used throughout for face parts.
-        closedInstance.GetComponent<SpriteRenderer>().sortingLayerName = SortingLayer.layers.First(l => l.value == 4).name;
+        closedInstance.GetComponent<SpriteRenderer>().sortingLayerName = SortingLayer.layers.First(l => l.value == (int)SpriteLayers.Expression).name;
         closedInstance.transform.SetParent(transform.Find("Expression"));
 
         Open();

@@ -165,20 +165,18 @@ public class Character : ScriptableObject
 
         foreach (SpriteRenderer r in baseObject.GetComponentsInChildren<SpriteRenderer>())
         {
-            // Sorting layers are looked up by value: 3 for the base body, 4 for expression and 5
-            // for hairstyle.
-            r.sortingLayerName = SortingLayer.layers.First(l => l.value == 3).name;
+            r.sortingLayerName = SortingLayer.layers.First(l => l.value == (int)SpriteLayers.Base).name;
         }
 
         // These containers were just created empty, so these loops touch nothing.
         foreach (SpriteRenderer r in expression.GetComponentsInChildren<SpriteRenderer>())
         {
-            r.sortingLayerName = SortingLayer.layers.First(l => l.value == 4).name;
+            r.sortingLayerName = SortingLayer.layers.First(l => l.value == (int)SpriteLayers.Expression).name;
         }
 
         foreach (SpriteRenderer r in hairstyle.GetComponentsInChildren<SpriteRenderer>())
         {
-            r.sortingLayerName = SortingLayer.layers.First(l => l.value == 5).name;
+            r.sortingLayerName = SortingLayer.layers.First(l => l.value == (int)SpriteLayers.Hairstyle).name;
         }
     }
 

@@ -31,15 +31,15 @@ public class Expression
 
         browCopy = UnityEngine.Object.Instantiate(Brow);
         browCopy.transform.SetParent(expressionTransform);
-        browCopy.GetComponent<SpriteRenderer>().sortingLayerName = SortingLayer.layers.First(l => l.value == 4).name;
+        browCopy.GetComponent<SpriteRenderer>().sortingLayerName = SortingLayer.layers.First(l => l.value == (int)SpriteLayers.Expression).name;
 
         eyesCopy = UnityEngine.Object.Instantiate(Eyes);
         eyesCopy.transform.SetParent(expressionTransform);
-        eyesCopy.GetComponent<SpriteRenderer>().sortingLayerName = SortingLayer.layers.First(l => l.value == 4).name;
+        eyesCopy.GetComponent<SpriteRenderer>().sortingLayerName = SortingLayer.layers.First(l => l.value == (int)SpriteLayers.Expression).name;
 
         mouthCopy = UnityEngine.Object.Instantiate(Mouth);
         mouthCopy.transform.SetParent(expressionTransform);
-        mouthCopy.GetComponent<SpriteRenderer>().sortingLayerName = SortingLayer.layers.First(l => l.value == 4).name;
+        mouthCopy.GetComponent<SpriteRenderer>().sortingLayerName = SortingLayer.layers.First(l => l.value == (int)SpriteLayers.Expression).name;
     }
 
     /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Linq;
 
 /// <summary>
-/// Its copy draws on the expression layer (value 4), not the hairstyle layer.
+/// Its copy draws on the expression layer, not the hairstyle layer.
 /// </summary>
 [CreateAssetMenu(fileName = "New Hairstyle", menuName = "Trainer/Create New Hairstyle")]
 public class Hairstyle : ScriptableObject
@@ -18,7 +18,7 @@ public class Hairstyle : ScriptableObject
     {
         styleCopy = UnityEngine.Object.Instantiate(Style);
         styleCopy.transform.SetParent(instance.transform);
-        styleCopy.GetComponent<SpriteRenderer>().sortingLayerName = SortingLayer.layers.First(l => l.value == 4).name;
+        styleCopy.GetComponent<SpriteRenderer>().sortingLayerName = SortingLayer.layers.First(l => l.value == (int)SpriteLayers.Expression).name;
     }
 
     public void Remove()
