@@ -10,10 +10,10 @@ internal static class OrdinalFormater
     {
         string suff = "th";
 
-        int temp = value % 100;
-        if (temp < 11 || temp > 13)
+        int lastTwoDigits = value % 100;
+        if (lastTwoDigits < 11 || lastTwoDigits > 13)
         {
-            switch (temp % 10)
+            switch (lastTwoDigits % 10)
             {
                 case 1:
                     suff = "st";
@@ -45,7 +45,7 @@ public class DateData
     // Start at the beginning of August
     public static DateData StartingDate => new DateData { TimeOfDay = TimeOfDay.Morning, WeekDay = WeekDays.Monday, Month = Month.August, Day = 1 };
 
-    // Ajvances time to the next time in the day.  Example Monday's Morning -> Mondays AfterNoon.
+    // Advances time to the next time in the day.  Example Monday's Morning -> Mondays AfterNoon.
     public void AdvanceTime()
     {
         // Depends on TimeOfDay values running consecutively up to Night; after Night a new day

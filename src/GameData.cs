@@ -25,7 +25,7 @@ public class GameData : ILoadable
     [SerializeField]
     private int money;
 
-    // Public Accessorious
+    // Public accessors
     public List<Skill> Skills => skills;
 
     public DateData DateData => dateData;

@@ -217,12 +217,12 @@ public class GameManager : MonoBehaviour
 
         foreach (string o in objectsList)
         {
-            string[] json = o.Split("|");
+            string[] parts = o.Split("|");
             // Splits only at the first comma: the type name, then the whole assembly name.
-            string[] assemblyInfo = json[0].Split(",", 2);
+            string[] assemblyInfo = parts[0].Split(",", 2);
 
             // FromJson builds a new object; its Load pushes the values into the live objects.
-            object newObject = JsonUtility.FromJson(json[1], GetDataType(assemblyInfo[0], assemblyInfo[1]));
+            object newObject = JsonUtility.FromJson(parts[1], GetDataType(assemblyInfo[0], assemblyInfo[1]));
 
             (newObject as ILoadable).Load();
         }

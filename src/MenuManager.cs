@@ -40,9 +40,9 @@ public class MenuManager : MonoBehaviour
         this.menus = new Dictionary<Menus, GameObject>();
         foreach (GameObject menuObject in this.menuObjects)
         {
-            MenuTypeComponent menuManager = menuObject.GetComponent<MenuTypeComponent>();
+            MenuTypeComponent menuType = menuObject.GetComponent<MenuTypeComponent>();
             // Each menu object must carry a MenuTypeComponent; a repeated MenuType throws on Add.
-            this.menus.Add(menuManager.MenuType, menuObject);
+            this.menus.Add(menuType.MenuType, menuObject);
         }
 
         this.backgrounds = new Dictionary<string, Sprite>();
@@ -181,8 +181,8 @@ public class MenuManager : MonoBehaviour
     /// <returns>GameObject</returns>
     private GameObject GetMenu(Menus menu)
     {
-        this.menus.TryGetValue(menu, out GameObject gameObject);
-        return gameObject;
+        this.menus.TryGetValue(menu, out GameObject menuObject);
+        return menuObject;
     }
 
     /// <summary>

@@ -46,10 +46,10 @@ public class PanelGroup : MonoBehaviour
         LeanTween.color(button.GetComponent<RectTransform>(), selectedColor, fadeTime);
         // Tabs and panels are matched by position: the tab at sibling index n shows Panels[n]. The
         // hierarchy order must follow the Panels list.
-        int num = button.transform.GetSiblingIndex();
+        int tabIndex = button.transform.GetSiblingIndex();
         for (int i = 0; i < Panels.Count; i++)
         {
-            if (i == num)
+            if (i == tabIndex)
             {
                 Panels[i].SetActive(true);
                 TabChanged?.Invoke(Panels[i]);

@@ -30,10 +30,10 @@ public class StoryManager : MonoBehaviour
         if (state == GameState.None || state == GameState.HistoryLog)
             return;
 
-        foreach (StoryArc sArc in StoryArcs)
+        foreach (StoryArc storyArc in StoryArcs)
         {
-            List<Story> story = sArc.GetValid(state);
-            story.ForEach(s => s.Play());
+            List<Story> stories = storyArc.GetValid(state);
+            stories.ForEach(s => s.Play());
         }
     }
 
