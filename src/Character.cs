@@ -45,14 +45,6 @@ public class Character : ScriptableObject
         Camera = go.AddComponent<Camera>();
         go.transform.SetParent(instance.transform.Find("HeadCamera"));
 
-        float height = 0;
-
-        // The tallest renderer height is computed but not read below.
-        foreach (Renderer r in instance.GetComponentsInChildren<Renderer>())
-        {
-            height = Math.Max(height, r.bounds.size.y);
-        }
-
         Camera.transform.localPosition = new Vector3(0, 10, -60);
 
         Camera.orthographic = true;
